@@ -1,0 +1,9 @@
+using System;
+
+namespace APIDesign.OPM
+{
+    public interface IModel : IComparable<IModel>
+    {
+        object Key { get; set; }
+    }
+}

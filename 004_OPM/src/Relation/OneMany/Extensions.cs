@@ -1,0 +1,6 @@
+namespace APIDesign.Relation.OneMany
+{
+    public static class Extensions
+    {
+    }
+}
