@@ -5,6 +5,13 @@ using System.Data.Objects.DataClasses;
 using Framework;
 using System.Xml.Serialization;
 
+[assembly: EdmSchemaAttribute()]
+#region EDM 关系源元数据
+
+[assembly: EdmRelationshipAttribute("TestModel", "FK__Articles__UserId__1332DBDC", "Users", System.Data.Metadata.Edm.RelationshipMultiplicity.ZeroOrOne, typeof(Models.User), "Articles", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(Models.Article))]
+
+#endregion
+
 namespace Models
 {
     #region User

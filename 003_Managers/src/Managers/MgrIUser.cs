@@ -23,7 +23,7 @@ namespace Managers
 
         public IUser GetByUserName(string userName)
         {
-            return ToConceptualModel(Query.FirstOrDefault(
+            return (IUser)(Query.FirstOrDefault(
                 u => u.UserName == userName));
         }
     }

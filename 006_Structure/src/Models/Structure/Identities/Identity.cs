@@ -8,6 +8,7 @@ using System.Runtime.Serialization;
 
 
 using Common;
+using brimebex.Common;
 
 
 namespace Models

@@ -1,0 +1,6 @@
+namespace brimebex.Common.Application.SimpleImpl
+{
+    public class Application : IServerApplication
+    {
+    }
+}
