@@ -70,7 +70,7 @@ namespace Framework
         public virtual TIModel[] GetAll(PagerInfo pi)
         {
            
-            var  models = this.Query.JumpToPage(pi).ToArray();
+            var  models = this.Query.OrderBy(KeyExpression).JumpToPage(pi).ToArray();
             return ToConceptualModels(models);
         }
 
@@ -105,6 +105,7 @@ namespace Framework
             try
             {
                 var count = _context.SaveChanges();
+                result.StatusCode = count;
                 result.Success = true;
             }
             catch(Exception ex)
