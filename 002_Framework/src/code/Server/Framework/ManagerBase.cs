@@ -47,7 +47,7 @@ namespace Framework
 
         protected ObjectQuery<TModel> Query
         {
-            get { return _context.CreateQuery<TModel>(QueryString); }
+            get { return _context.CreateQuery<TModel>(QueryString).OfType<TModel>(); }
         }
 
         protected ObjectContext Context
