@@ -94,6 +94,7 @@ namespace Backend.Tests
             Assert.Same(user, byId.User);
             Assert.Equal(user.Id, byId.UserId);
             Assert.Equal(2L, Database.Scalar("SELECT count(*) FROM \"Articles\" WHERE \"UserId\" = " + user.Id));
+            Assert.Equal(2, mgr.GetAll().Count(a => a.User == user));
         }
 
         [Fact]
