@@ -27,6 +27,27 @@ namespace Backend.Tests
                 kind, roles, userName, kind == "Administrator" ? "1" : "NULL")));
         }
 
+        private static IUser SavedUser(string namePrefix)
+        {
+            var mgr = Application.Instance.CreateManager<IMgrOfIUser>();
+            IUser user = mgr.New();
+            user.UserName = namePrefix + DateTime.Now.Ticks;
+            mgr.InsertOnSave(user);
+            Assert.True(mgr.Save().Success);
+            return user;
+        }
+
+        [Fact]
+        public void ApplicationGivesOneManagerPerTypeOverOneContext()
+        {
+            var roles = Application.Instance.CreateManager<IMgrOfIRole>();
+            var users = Application.Instance.CreateManager<IMgrOfIUser>();
+
+            Assert.Same(roles, Application.Instance.CreateManager<IMgrOfIRole>());
+            Assert.NotSame(roles, users);
+            Assert.Same(((Managers.MgrOfIRole)roles).Context, ((Managers.MgrOfIUser)users).Context);
+        }
+
         [Fact]
         public void RolesAreReadByIdsInsertedAndDeleted()
         {
@@ -61,10 +82,7 @@ namespace Backend.Tests
         public void UsersAreFoundByNameAndKey()
         {
             var mgr = Application.Instance.CreateManager<IMgrOfIUser>();
-            IUser user = mgr.New();
-            user.UserName = "user" + DateTime.Now.Ticks;
-            mgr.InsertOnSave(user);
-            Assert.True(mgr.Save().Success);
+            IUser user = SavedUser("user");
 
             Assert.Same(user, mgr.GetByUserName(user.UserName));
             Assert.Null(mgr.GetByUserName("nobody" + DateTime.Now.Ticks));
@@ -74,11 +92,7 @@ namespace Backend.Tests
         [Fact]
         public void ArticlesAreSavedWithTheirUser()
         {
-            var users = Application.Instance.CreateManager<IMgrOfIUser>();
-            IUser user = users.New();
-            user.UserName = "writer" + DateTime.Now.Ticks;
-            users.InsertOnSave(user);
-            Assert.True(users.Save().Success);
+            IUser user = SavedUser("writer");
 
             var mgr = Application.Instance.CreateManager<IMgrOfIArticle>();
             IArticle byId = mgr.New();
