@@ -9,7 +9,7 @@ namespace Backend.Tests
         [Fact]
         public void MainProcessSavesAnAdministratorHoldingEveryRole()
         {
-            var before = Convert.ToInt32(Database.Scalar("SELECT max(\"Id\") FROM \"Identities\""));
+            var before = Convert.ToInt32(Database.Scalar("SELECT coalesce(max(\"Id\"), 0) FROM \"Identities\""));
 
             Test.MainProcess();
 
