@@ -9,10 +9,7 @@ namespace brimebex.Common.Application.SimpleImpl
 
         protected RoundTripContext(IServerApplication application)
         {
-            Application = application;
         }
-
-        public IServerApplication Application { get; private set; }
 
         public abstract IServerSession Session { get; }
 
