@@ -109,6 +109,12 @@ namespace Backend.Tests
             Assert.Equal(user.Id, byId.UserId);
             Assert.Equal(2L, Database.Scalar("SELECT count(*) FROM \"Articles\" WHERE \"UserId\" = " + user.Id));
             Assert.Equal(2, mgr.GetAll().Count(a => a.User == user));
+            // Not set yet, or set in the database and not loaded.
+            Assert.Equal(0, mgr.New().UserId);
+            int otherUserId = NewIdentityRow("User", "", "absent" + DateTime.Now.Ticks);
+            string title = "unloaded" + DateTime.Now.Ticks;
+            Database.Scalar("INSERT INTO \"Articles\" (\"Title\", \"Content\", \"UserId\") VALUES ('" + title + "', '', " + otherUserId + ")");
+            Assert.Equal(otherUserId, mgr.GetAll().Single(a => a.Title == title).UserId);
         }
 
         [Fact]

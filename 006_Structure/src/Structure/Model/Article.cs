@@ -29,6 +29,10 @@ namespace Models
         {
             get
             {
+                if (this.User == null)
+                {
+                    return this.UserReference.EntityKey == null ? 0 : (int)this.UserReference.EntityKey.EntityKeyValues[0].Value;
+                }
                 return this.User.Id;
             }
             set
