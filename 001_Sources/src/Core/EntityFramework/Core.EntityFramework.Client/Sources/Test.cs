@@ -108,9 +108,11 @@ namespace ORM.EF.Client
         
         static void Test_4()
         {
-            var context = new Models.TestEntities();
-            var articles = context.ArticleSet.ToArray();
-            Assert.IsNotNull(articles[0].User);
+            using (var context = new Models.TestEntities())
+            {
+                var articles = context.ArticleSet.ToArray();
+                Assert.IsNotNull(articles[0].User);
+            }
         }
         
         static void Test_()
