@@ -13,8 +13,9 @@ namespace APIDesign.OPM
         private Test() { }
 
 
-        public static void MainProcess()
+        public static void MainProcess( IModelContextFactory contextFactory )
         {
+            ContextFactory = contextFactory;
             Instance.Test_ChildrenCollection();
         }
 
