@@ -56,6 +56,10 @@ namespace brimebex.Layers.DAL.LinqToSQL.DAO
 
 		public void DeleteCascadeOnSave( TModel model )
 		{
+			if( this._deleteCasecadeList != null )
+			{
+				this._deleteCasecadeList.Clear();
+			}
 			this.AddToDeletesCascade( model );
 		}
 
@@ -64,10 +68,6 @@ namespace brimebex.Layers.DAL.LinqToSQL.DAO
 			if( this._deleteCasecadeList == null )
 			{
 				this._deleteCasecadeList = new System.Collections.ArrayList();
-			}
-			else
-			{
-				this._deleteCasecadeList.Clear();
 			}
 			if( !this._context.DeferredLoadingEnabled )
 			{

@@ -110,8 +110,8 @@ namespace brimebex.Layers.DAL.LinqToSQL.DAO.CustomLinqFrame
             ForeachColumnProperties(
                 (property, attribute) =>
                     {
-                        var columnName = attribute.Storage.Substring(1);
-                        var dbTypeLower = attribute.DbType.ToLower();
+                        var columnName = attribute.Name ?? property.Name;
+                        var dbTypeLower = (attribute.DbType ?? string.Empty).ToLower();
 
                         if (!attribute.IsDbGenerated)
                         {
@@ -158,7 +158,7 @@ namespace brimebex.Layers.DAL.LinqToSQL.DAO.CustomLinqFrame
             ForeachColumnProperties(
                 (property, attribute) =>
                     {
-                        var columnName = attribute.Storage.Substring(1);
+                        var columnName = attribute.Name ?? property.Name;
 
                         if (!attribute.IsDbGenerated)
                         {
@@ -217,7 +217,7 @@ namespace brimebex.Layers.DAL.LinqToSQL.DAO.CustomLinqFrame
             ForeachColumnProperties(
                 (property, attribute) =>
                     {
-                        var columnName = attribute.Storage.Substring(1);
+                        var columnName = attribute.Name ?? property.Name;
 
                         if (attribute.IsPrimaryKey)
                         {
@@ -262,7 +262,7 @@ namespace brimebex.Layers.DAL.LinqToSQL.DAO.CustomLinqFrame
             ForeachColumnProperties(
                 (property, attribute) =>
                     {
-                        var columnName = attribute.Storage.Substring(1);
+                        var columnName = attribute.Name ?? property.Name;
 
                         if (attribute.IsDbGenerated)
                         {
@@ -290,7 +290,7 @@ namespace brimebex.Layers.DAL.LinqToSQL.DAO.CustomLinqFrame
                 ForeachColumnProperties(
                     (property, attribute) =>
                         {
-                            var columnName = attribute.Storage.Substring(1);
+                            var columnName = attribute.Name ?? property.Name;
 
                             if (attribute.IsPrimaryKey)
                             {

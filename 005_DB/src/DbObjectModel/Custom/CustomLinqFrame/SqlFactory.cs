@@ -15,7 +15,7 @@ namespace brimebex.Layers.DAL.LinqToSQL.DAO.CustomLinqFrame
     {
         #region Find Reflector
 
-        private static Dictionary<Type, ModelReflector> _mrCache = new Dictionary<Type, ModelReflector>();
+        private static System.Collections.Concurrent.ConcurrentDictionary<Type, ModelReflector> _mrCache = new System.Collections.Concurrent.ConcurrentDictionary<Type, ModelReflector>();
         private static ModelReflector FindReflector(Type modelType)
         {
             ModelReflector mr = null;
@@ -26,7 +26,7 @@ namespace brimebex.Layers.DAL.LinqToSQL.DAO.CustomLinqFrame
                     if (!_mrCache.TryGetValue(modelType, out mr))
                     {
                         mr = new ModelReflector(modelType);
-                        _mrCache.Add(modelType, mr);
+                        _mrCache.TryAdd(modelType, mr);
                     }
                 }
             }
