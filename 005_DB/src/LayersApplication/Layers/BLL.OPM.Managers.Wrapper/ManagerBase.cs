@@ -70,6 +70,10 @@ namespace brimebex.Layers.BLL.OPM.Managers.Wrapper
 			}
 
 			TTableRow row = this.DALQuery.GetById( id );
+			if( row == null )
+			{
+				return null;
+			}
 
 			TModel rval = this.RowToModel( row );
 
@@ -140,7 +144,11 @@ namespace brimebex.Layers.BLL.OPM.Managers.Wrapper
 						}
 						else
 						{
-							success = this.OnPreDeleteMainTable( dal, key ) && dal.Delete( key );
+							if( !this.OnPreDeleteMainTable( dal, key ) )
+							{
+								return new Result( "删除失败！" );
+							}
+							success = dal.Delete( key );
 						}
 						if( !success )
 						{

@@ -42,6 +42,7 @@ namespace brimebex.Layers.BLL.OPM.Managers.Wrapper
 					if( !dal.Insert( mrow ) )
 					{
 						this._lastException = dal.LastException;
+						this._changedByDatabase = false;
 						return new Result( false, "添加失败！" );
 					}
 					model.ResetPrimaryKey();
@@ -52,6 +53,7 @@ namespace brimebex.Layers.BLL.OPM.Managers.Wrapper
 						if( !otherDal.Insert( orow ) )
 						{
 							this._lastException = otherDal.LastException;
+							this._changedByDatabase = false;
 							return new Result( false, "添加失败！" );
 						}
 					}
@@ -99,6 +101,7 @@ namespace brimebex.Layers.BLL.OPM.Managers.Wrapper
 					{
 						if( !otherDal.Delete( key ) )
 						{
+							this._lastException = otherDal.LastException;
 							return false;
 						}
 					}

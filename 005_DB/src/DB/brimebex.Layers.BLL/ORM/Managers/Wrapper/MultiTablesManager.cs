@@ -43,6 +43,7 @@ namespace brimebex.Layers.BLL.ORM.Managers.Wrapper
                     if (!dal.Insert(mainTableRow))
                     {
                         _lastException = dal.LastException;
+                        _changedByDatabase = false;
                         return new Result(false, "添加失败！");
                     }
                     model.ResetPrimaryKey();
@@ -52,6 +53,7 @@ namespace brimebex.Layers.BLL.ORM.Managers.Wrapper
                         if (!otherDal.Insert(otherTableRow))
                         {
                             _lastException = otherDal.LastException;
+                            _changedByDatabase = false;
                             return new Result(false, "添加失败！");
                         }
                     }
@@ -92,7 +94,10 @@ namespace brimebex.Layers.BLL.ORM.Managers.Wrapper
                 {
                     if (dal != mainDal)
                         if (!dal.Delete(key))
+                        {
+                            _lastException = dal.LastException;
                             return false;
+                        }
                 }
             }
             return true;

@@ -46,6 +46,7 @@ namespace brimebex.Layers.BLL.ORM.Managers.Wrapper
                     if (!dal.Insert(mainTableRow))
                     {
                         _lastException = dal.LastException;
+                        _changedByDatabase = false;
                         return new Result(false, "添加失败！");
                     }
                     this.RaiseInsertComplete(model);
