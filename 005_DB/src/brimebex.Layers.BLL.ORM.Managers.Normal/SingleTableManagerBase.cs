@@ -22,6 +22,7 @@ namespace brimebex.Layers.BLL.ORM.Managers.Normal
         private static readonly string _Sql_GetAllTopFormat = @"
 SELECT TOP {1} *
 FROM [{0}] AS [__t0]
+ORDER BY [__t0].[{2}]
 ";
 
         private static readonly string _Sql_GetAllPagingFormat = @"
@@ -32,9 +33,11 @@ WHERE NOT EXISTS(
     FROM (
         SELECT TOP {3} [__t1].[{1}]
         FROM [{0}] AS [__t1]
+        ORDER BY [__t1].[{1}]
         ) AS [__t2]
     WHERE [__t0].[{1}] = [__t2].[{1}]
 )
+ORDER BY [__t0].[{1}]
 ";
 
         #endregion //Goods
@@ -187,7 +190,7 @@ WHERE NOT EXISTS(
             Assert.IsNotNull(pi);
             if (pi.PageIndex < 1)
             {
-                throw new ArgumentOutOfRangeException("PageIndex should be a positive integer.");
+                throw new ArgumentOutOfRangeException("pi", "PageIndex should be a positive integer.");
             }
 
             IDBAccesser db = this.DBAccesser;
@@ -218,7 +221,7 @@ WHERE NOT EXISTS(
             else
             {
                 sql = string.Format(_Sql_GetAllTopFormat,
-                    _TableName, pi.PageSize);
+                    _TableName, pi.PageSize, _KeyFieldName);
             }
 
             // 用查询字符串查询

@@ -56,6 +56,7 @@ namespace brimebex.Layers.BLL.OPM.Managers.Normal
         private static readonly string _Sql_GetAllTopFormat = @"
 SELECT TOP {1} *
 FROM [{0}] AS [__t0]
+ORDER BY [__t0].[{2}]
 ";
         private static readonly string _Sql_GetAllPagingFormat = @"
 SELECT TOP {2} *
@@ -65,9 +66,11 @@ WHERE NOT EXISTS(
     FROM (
         SELECT TOP {3} [__t1].[{1}]
         FROM [{0}] AS [__t1]
+        ORDER BY [__t1].[{1}]
         ) AS [__t2]
     WHERE [__t0].[{1}] = [__t2].[{1}]
 )
+ORDER BY [__t0].[{1}]
 ";
 
         #region Sql_DeleteByKey_and_TransactionSQL
@@ -189,7 +192,7 @@ WHERE NOT EXISTS(
             }
             if (pi.PageIndex <= 0)
             {
-                throw new ArgumentOutOfRangeException("PageIndex should be a positive integer.");
+                throw new ArgumentOutOfRangeException("pi", "PageIndex should be a positive integer.");
             }
 
             IDBAccesser dbAccess = this.DBAccesser;
@@ -214,7 +217,7 @@ WHERE NOT EXISTS(
             else
             {
                 sql = string.Format(_Sql_GetAllTopFormat
-                    , _TableName, pi.PageSize);
+                    , _TableName, pi.PageSize, _KeyFieldName);
             }
             IDataReader dataReader = dbAccess.QueryDataReaderNormal(
                 sql, CommandType.Text);
