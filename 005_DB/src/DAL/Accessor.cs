@@ -75,28 +75,30 @@ namespace brimebex.Layers.DAL
 
         public bool Delete(object key)
         {
+            Tkey k;
             try
             {
-                Tkey k = (Tkey)key;
-                return this.Delete(k);
+                k = (Tkey)key;
             }
             catch
             {
                 throw new ArgumentException("key must be a instance of Tkey", "key");
             }
+            return this.Delete(k);
         }
 
         public bool DeleteCascade(object key)
         {
+            Tkey k;
             try
             {
-                Tkey k = (Tkey)key;
-                return this.DeleteCascade(k);
+                k = (Tkey)key;
             }
             catch
             {
                 throw new ArgumentException("key must be a instance of Tkey", "key");
             }
+            return this.DeleteCascade(k);
         }
 
         /// <summary>

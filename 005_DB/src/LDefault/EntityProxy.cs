@@ -62,6 +62,11 @@ namespace brimebex.Layers.BLL.OPM.LazyLoad
                     this.Reset();
                 }
             }
+            else
+            {
+                //加载的值为null时无法对比index，重置以便按新的index加载
+                this.Reset();
+            }
         }
 
         /// <summary>

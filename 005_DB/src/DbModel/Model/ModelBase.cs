@@ -88,7 +88,12 @@ namespace brimebex.Layers.BLL.OPM.Models
                 return false;
             }
             ModelBase mb = (ModelBase)obj;
-            return this.KeyBoxed.Equals(mb.KeyBoxed);
+            return object.Equals(this.KeyBoxed, mb.KeyBoxed);
+        }
+
+        public override int GetHashCode()
+        {
+            return this.KeyBoxed == null ? 0 : this.KeyBoxed.GetHashCode();
         }
 
         #endregion

@@ -80,8 +80,8 @@ namespace brimebex.Layers.BLL.OPM.Models.Wrapper
                 throw new ArgumentNullException("mainTableRow");
             }
 
-            // track PropertyChanging events with the delegate
-            (mainTableRow as INotifyPropertyChanging).PropertyChanging += this.row_PropertyChanging;
+            // the base tracks PropertyChanging; PropertyChanged goes through AnyRow_PropertyChanged instead
+            (mainTableRow as INotifyPropertyChanged).PropertyChanged -= this.row_PropertyChanged;
             (mainTableRow as INotifyPropertyChanged).PropertyChanged += this.AnyRow_PropertyChanged;
 
             this._mainTableRow = mainTableRow;

@@ -89,6 +89,10 @@ namespace brimebex.Layers.DAL
 
         public T GetValue<T>(string name, T defaultValue)
         {
+            if (this[name] == null)
+            {
+                return defaultValue;
+            }
             try
             {
                 return GetValue<T>(name);

@@ -84,7 +84,12 @@ namespace brimebex.Layers.BLL.ORM.Models
            {
                return false;
            }
-           return this.KeyBoxed.Equals(other.KeyBoxed);
+           return object.Equals(this.KeyBoxed, other.KeyBoxed);
+       }
+
+       public override int GetHashCode()
+       {
+           return this.KeyBoxed == null ? 0 : this.KeyBoxed.GetHashCode();
        }
 
        public abstract object KeyBoxed { get; }

@@ -17,7 +17,7 @@ namespace brimebex.Layers.BLL.ORM.Models.Wrapper
             {
                 throw new System.ArgumentNullException("mainTableRow");
             }
-            mainTableRow.PropertyChanging += row_PropertyChanging;
+            mainTableRow.PropertyChanged -= row_PropertyChanged;
             mainTableRow.PropertyChanged += AnyRow_PropertyChanged;
             _mainTableRow = mainTableRow;
             foreach (var o in otherTableRows)
