@@ -72,8 +72,7 @@ namespace Common
         {
             return (CurrentRoundTrip as IObjectsContainer).GetFromItems<ObjectContext>("Application.CurrentRoundTrip.ObjectContext", () =>
                 {
-                    var o = Activator.CreateInstance("Models", "Models.TestEntities").Unwrap();
-                    return o as ObjectContext;
+                    return Activator.CreateInstance("Models", "Models.TestEntities").Unwrap() as ObjectContext;
                 });
         }
     }

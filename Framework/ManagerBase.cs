@@ -81,8 +81,7 @@ namespace Framework
             var member = Expression.Property(parameter, property);
             var equal = Expression.Equal(member, Expression.Constant(key));
             var condition = Expression.Lambda<Func<TModel, bool>>(equal, parameter);
-            var model = Query.FirstOrDefault(condition);
-            return model;
+            return Query.FirstOrDefault(condition);
         }
 
         public void InsertOnSave(TIModel model)
@@ -129,7 +128,7 @@ namespace Framework
 
         protected TIModel[] ToConceptualModels(IEnumerable<TModel> models)
         {
-            return models.Select(m =>m as TIModel).ToArray();
+            return models.ToArray<TIModel>();
         }
     }
 }

@@ -33,9 +33,9 @@ namespace Managers
             string tsql_ids =
                 TextFormatter.AggregateString(ids, i => i.ToString());
 
-            var roles_conceptual_model_type = Context.GetRolesByIds(tsql_ids);
+            var roles_entry = Context.GetRolesByIds(tsql_ids);
 
-            return ToConceptualModels(roles_conceptual_model_type);
+            return ToConceptualModels(roles_entry);
         }
 
         private IRole[] GetInIds2(int[] ids)
@@ -67,14 +67,14 @@ namespace Managers
 
         private IRole[] GetInIds1(int[] ids)
         {
-            IQueryable<Models.Role> arrays = Query;
+            IQueryable<Models.Role> roles_model = Query;
 
             if (ids.Length > 0)
             {
-                arrays = arrays.Where(i => ids.Contains(i.Id));
+                roles_model = roles_model.Where(i => ids.Contains(i.Id));
             }
 
-            var roles_entry = arrays.ToArray();
+            var roles_entry = roles_model.ToArray();
 
             return ToConceptualModels(roles_entry);
         }

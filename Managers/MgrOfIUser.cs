@@ -23,8 +23,8 @@ namespace Managers
 
         public IUser GetByUserName(string userName)
         {
-            return (IUser)(Query.FirstOrDefault(
-                u => u.UserName == userName));
+            return Query.FirstOrDefault(
+                u => u.UserName == userName);
         }
     }
 }
