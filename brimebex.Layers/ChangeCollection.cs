@@ -42,8 +42,7 @@ namespace brimebex.Layers
         {
             get
             {
-                var count = Deletes.Count + Inserts.Count + Updates.Count;
-                return count;
+                return Deletes.Count + Inserts.Count + Updates.Count;
             }
         }
     }

@@ -70,7 +70,7 @@ namespace brimebex.Layers.DAL
             {
                 throw new ArgumentException("row must be a instance of TModel", "row");
             }
-            return this.Update(tr as TTableRow);
+            return this.Update(tr);
         }
 
         public bool Delete(object key)

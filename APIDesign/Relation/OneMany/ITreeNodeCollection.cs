@@ -20,7 +20,7 @@ namespace APIDesign.Relation.OneMany
         /// <summary>
         /// 集合是否已经生成了父子关系，如果更改了集合则会维样式失效
         /// </summary>
-        bool RelationsRuilt { get; }
+        bool RelationsBuilt { get; }
 
 
         void Sort();

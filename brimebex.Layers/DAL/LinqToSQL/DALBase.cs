@@ -76,8 +76,7 @@ namespace brimebex.Layers.DAL.LinqToSQL
         public override TTableRow GetById(Tkey key)
         {
             PrepareDAO(null);
-            TTableRow result = this.DAO.AllDatas.FirstOrDefault(KeyEqualCondition(key));
-            return result;
+            return this.DAO.AllDatas.FirstOrDefault(KeyEqualCondition(key));
         }
         
         /// <summary>
@@ -108,15 +107,15 @@ namespace brimebex.Layers.DAL.LinqToSQL
         /// <returns>是否成功</returns>
         public override bool Delete(Tkey id)
         {
-            TTableRow dType = GetById(id);
-            if (dType == null)
+            TTableRow row = GetById(id);
+            if (row == null)
             {
                 //如果没有，就算删除成功
                 return true;
             }
 
             DAO.LinqDAO<TTableRow> dao = DAO;
-            dao.DeleteOnSave(dType);
+            dao.DeleteOnSave(row);
             return dao.SaveAll();
         }
 

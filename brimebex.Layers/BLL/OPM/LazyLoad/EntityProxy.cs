@@ -141,7 +141,7 @@ namespace brimebex.Layers.BLL.OPM.LazyLoad
         {
             get
             {
-                return (TRefModel)this.Value;
+                return this.Value;
             }
             set
             {

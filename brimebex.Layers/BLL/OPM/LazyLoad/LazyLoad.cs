@@ -89,10 +89,8 @@ namespace brimebex.Layers.BLL.OPM.LazyLoad
             var referenceIndex = new ReferenceIndex<TModel, TRefModel, TRefIndex>(model, referenceIndexExpression,
                                                                                   indexExpression);
 
-            var entityRef =
-                new EntityProxy<TModel, TRefModel, TRefIndex>(model, indexExpression, referenceIndex,
-                                                                      loaderFactory);
-            return entityRef;
+            return new EntityProxy<TModel, TRefModel, TRefIndex>(model, indexExpression, referenceIndex,
+                                                                 loaderFactory);
         }
 
         /// <summary>
@@ -121,10 +119,8 @@ namespace brimebex.Layers.BLL.OPM.LazyLoad
 
             var referenceIndex = new ForeignModelIndex<TModel, TForieignModel, TIndex>(model, referenceIndexExpression);
 
-            var entityRef =
-                new EntityProxy<TModel, TForieignModel, TIndex>(model, indexExpression, referenceIndex,
-                                                                loaderFactory);
-            return entityRef;
+            return new EntityProxy<TModel, TForieignModel, TIndex>(model, indexExpression, referenceIndex,
+                                                                   loaderFactory);
         }
     }
 

@@ -124,8 +124,7 @@ namespace brimebex.Layers.BLL.OPM.Managers
             ISingleTypeMap<TModel, TKey> pm = this.Map;
             if (pm != null)
             {
-                TModel model = pm.Find(key);
-                return model;
+                return pm.Find(key);
             }
             return null;
         }
@@ -135,8 +134,7 @@ namespace brimebex.Layers.BLL.OPM.Managers
             ISingleTypeMap<TModel, TKey> pm = this.Map;
             if (pm != null)
             {
-                TModel model = pm.Find(comparer);
-                return model;
+                return pm.Find(comparer);
             }
             return null;
         }
@@ -314,9 +312,7 @@ namespace brimebex.Layers.BLL.OPM.Managers
 
         public ChangeCollection<TModel, TKey> GetAllChanges()
         {
-            ChangeCollection<TModel, TKey> result = 
-                new ChangeCollection<TModel, TKey>(InsertedList, DeletedList, UpdatedList);
-            return result;
+            return new ChangeCollection<TModel, TKey>(InsertedList, DeletedList, UpdatedList);
         }
 
         #endregion

@@ -42,8 +42,7 @@ namespace brimebex.Layers.BLL.OPM.Map
 
             //如果 查询类型 对应的 单类型Map 不存在，则新建一个；否则 直接 查询
             var typeMap = FindTypeMap(modelType);
-            IModel<TKey> result = typeMap.Find(key);
-            return result;
+            return typeMap.Find(key);
         }
 
         /// <summary>

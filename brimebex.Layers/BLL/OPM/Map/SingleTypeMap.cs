@@ -68,14 +68,14 @@ namespace brimebex.Layers.BLL.OPM.Map
         {
             if (model != null)
             {
-                TModel reM = Find(model.Key);
-                if (reM == null)
+                TModel reModel = Find(model.Key);
+                if (reModel == null)
                 {
                     List.Add(model);
                 }
                 else
                 {
-                    model = reM;
+                    model = reModel;
                 }
             }
         }

@@ -19,8 +19,7 @@ namespace brimebex.Layers.BLL.ORM.LazyLoad
                 throw new ArgumentNullException();
             }
             var referenceIndex = new ReferenceIndex<TModel, TRefModel, TRefIndex>(model, referenceIndexExpression, indexExpression);
-            var proxy = new EntityProxy<TModel, TRefModel, TRefIndex>(model, indexExpression, referenceIndex, loaderFactory);
-            return proxy;
+            return new EntityProxy<TModel, TRefModel, TRefIndex>(model, indexExpression, referenceIndex, loaderFactory);
         }
         public static IEntityRef<TForieignModel, TIndex> CreateForeignModel<TModel, TForieignModel, TIndex>(
             Func<ILoader<TForieignModel, TIndex>> loaderFactory,
@@ -35,8 +34,7 @@ namespace brimebex.Layers.BLL.ORM.LazyLoad
                 throw new ArgumentNullException();
             }
             var referenceIndex = new ForeignModelIndex<TModel, TForieignModel, TIndex>(model, referenceIndexExpression);
-            var proxy = new EntityProxy<TModel, TForieignModel, TIndex>(model, indexExpression, referenceIndex, loaderFactory);
-            return proxy;
+            return new EntityProxy<TModel, TForieignModel, TIndex>(model, indexExpression, referenceIndex, loaderFactory);
         }
     }
 }

@@ -31,9 +31,7 @@ namespace brimebex.Layers.BLL.ORM.Map
 
             var typeMap = FindTypeMap(modelType);
 
-            var model = typeMap.Find(key);
-
-            return model;
+            return typeMap.Find(key);
         }
         public IModel<TKey>[] ReplaceIfExists(IEnumerable<IModel<TKey>> models)
         {

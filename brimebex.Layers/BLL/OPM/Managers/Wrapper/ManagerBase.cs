@@ -75,27 +75,21 @@ namespace brimebex.Layers.BLL.OPM.Managers.Wrapper
 				return null;
 			}
 
-			TModel rval = this.RowToModel( row );
-
-			return rval;
+			return this.RowToModel( row );
 		}
 
 		public override TModel[] GetAll()
 		{
 			TTableRow[] rows = this.DALQuery.GetAll();
 
-			TModel[] models = this.RowToModel( rows );
-
-			return models;
+			return this.RowToModel( rows );
 		}
 		
 		public override TModel[] GetAll( PagerInfo pi )
 		{
 			TTableRow[] rows = this.DALQuery.GetAll( pi );
 
-			TModel[] models = this.RowToModel( rows );
-
-			return models;
+			return this.RowToModel( rows );
 		}
 		#endregion
 

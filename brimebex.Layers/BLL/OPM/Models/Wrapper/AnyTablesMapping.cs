@@ -81,8 +81,8 @@ namespace brimebex.Layers.BLL.OPM.Models.Wrapper
             }
 
             // the base tracks PropertyChanging; PropertyChanged goes through AnyRow_PropertyChanged instead
-            (mainTableRow as INotifyPropertyChanged).PropertyChanged -= this.row_PropertyChanged;
-            (mainTableRow as INotifyPropertyChanged).PropertyChanged += this.AnyRow_PropertyChanged;
+            mainTableRow.PropertyChanged -= this.row_PropertyChanged;
+            mainTableRow.PropertyChanged += this.AnyRow_PropertyChanged;
 
             this._mainTableRow = mainTableRow;
 

@@ -44,7 +44,7 @@ ORDER BY [__t0].[{1}]
 
         #region Properities & Fields
 
-            #region _TableName(302)
+            #region _TableName
 
         private string _TableName
         {
@@ -59,7 +59,7 @@ ORDER BY [__t0].[{1}]
 
             #endregion
 
-            #region Sql_DeleteByKey(302)
+            #region Sql_DeleteByKey
 
         private static string _Sql_DeleteByKey = null;
         protected override string Sql_DeleteByKey
@@ -83,7 +83,7 @@ ORDER BY [__t0].[{1}]
 
             #endregion Sql_Delete
 
-            #region KeyFieldName(302)
+            #region KeyFieldName
 
         protected abstract string KeyFieldName
         {
@@ -103,7 +103,7 @@ ORDER BY [__t0].[{1}]
 
             #endregion
 
-            #region Sql_GetAll(302)
+            #region Sql_GetAll
 
         private static string _Sql_GetAll = null;
         protected override string Sql_GetAll
@@ -125,7 +125,7 @@ ORDER BY [__t0].[{1}]
 
             #endregion Sql_GetAll
 
-            #region Sql_GetById(302)
+            #region Sql_GetById
 
         private static string _Sql_GetById = null;
         protected override string Sql_GetById
@@ -148,7 +148,7 @@ ORDER BY [__t0].[{1}]
 
             #endregion Sql_GetById
 
-            #region TableName(302)
+            #region TableName
 
         protected abstract string TableName
         {
@@ -157,7 +157,7 @@ ORDER BY [__t0].[{1}]
 
             #endregion TableName
 
-            #region Sql_GetAllCount(302)
+            #region Sql_GetAllCount
 
         private static string _Sql_GetAllCount = null;
         private string Sql_GetAllCount
@@ -183,7 +183,7 @@ ORDER BY [__t0].[{1}]
 
         #region Manager's Interface Methods
 
-            #region GetAll(PageInfo)(302)
+            #region GetAll(PageInfo)
 
         public override TModel[] GetAll(PagerInfo pi)
         {
