@@ -24,7 +24,7 @@ namespace Backend.Tests
         {
             return Convert.ToInt32(Database.Scalar(string.Format(
                 "INSERT INTO \"Identities\" (\"Kind\", \"Roles\", \"UserName\", \"Type\") VALUES ('{0}', '{1}', '{2}', {3}) RETURNING \"Id\"",
-                kind, roles, userName, kind == "Administrator" ? "1" : "NULL")));
+                kind, roles, userName, kind == "Administrator" ? ((int)AdministratorType.normal).ToString() : "NULL")));
         }
 
         private static IUser SavedUser(string namePrefix)
